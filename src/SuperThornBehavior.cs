@@ -1,0 +1,52 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Rigidbody2D))]
+public class SuperThornBehavior : MonoBehaviour
+{
+    Transform m_Player = default;
+    Rigidbody2D m_rb2D;
+    [SerializeField] float m_RotationVelocity;
+    [SerializeField] float m_Speed;
+    [SerializeField] ParticleSystem Explosion;
+
+
+    void Start()
+    {
+        m_rb2D = GetComponent<Rigidbody2D>();
+        m_Player = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+        m_rb2D.gravityScale = 0;
+    }
+    void Update()
+    {
+        Vector2 debug = (Vector2)m_Player.position - m_rb2D.position; debug.Normalize();
+
+        // Same steering as the spider: it turns toward the player in proportion to the sideways
+        // error.
+        float misil = Vector3.Cross(debug, transform.up).z;
+        m_rb2D.angularVelocity = -misil * m_RotationVelocity;
+        m_rb2D.velocity = transform.up * m_Speed;
+    }
+
+    void OnCollisionEnter2D(Collision2D collision)
+    {
+        // Any of these three tags ends the thorn. Other collisions leave it homing.
+        if (collision.gameObject.CompareTag("Player") || collision.gameObject.CompareTag("Ground") || collision.gameObject.CompareTag("Missile"))
+        {
+            Instantiate(Explosion).transform.position = transform.position;
+            Destroy(this.gameObject);
+        }
+
+        
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        print("dañoxd");
+    }
+
+
+
+
+
+
+}
