@@ -59,6 +59,7 @@ public class GameManager : MonoBehaviour
         // object must be active when Start runs.
         refJugador = GameObject.FindGameObjectWithTag("Player");
         QTE = GameObject.FindGameObjectWithTag("QuickTimeEvent");
+        QTE.SetActive(false);
         scenemanager = GetComponent<ControlEscenas>();
         AñadirTeleportes();
         t = Time.timeSinceLevelLoad;

@@ -50,6 +50,7 @@ public class PlayerSignals : MonoBehaviour
     {
         if (collision.gameObject.CompareTag("Damage"))
         {
+            GetDamage(1);
         }
     }
 

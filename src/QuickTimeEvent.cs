@@ -83,6 +83,7 @@ public class QuickTimeEvent : MonoBehaviour
     {
         GameManager.GetInstancia().virtualCamera.Follow = GameManager.GetInstancia().refJugador.transform;
         GameManager.GetInstancia().virtualCamera.m_Lens.OrthographicSize = 5f;
+        GameManager.GetInstancia().refJugador.SetActive(true);
     }
 
     /// <summary>
