@@ -216,7 +216,7 @@ public static class Juego
         }
         malas[0].LaOtraRaiz = malas[1];
         malas[1].LaOtraRaiz = malas[0];
-        segmentos[2][3].AddComponent<Phases>().ReferenciaRaizMala = malas[0];
+        segmentos[2][2].AddComponent<Phases>().ReferenciaRaizMala = malas[0];
 
         // The piranha's controller: Idle, Activa on Mordida, then a last state after the bite.
         piraña = Objeto("Piranha", 6, 0);
