@@ -8,8 +8,6 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int count;
-        internal readonly int id = ++count;
         internal bool destroyed;
         public string name;
 
