@@ -236,15 +236,18 @@ public class JuegoTests
     {
         DontDestroy persistente = DontDestroy.GetInstancia();
         AudioManager sonido = AudioManager.instancia;
+        E("escena 2");
+        Assert.Equal("Win", Juego.escena);
+        E("escena Lose");
+        Assert.Equal("Lose", Juego.escena);
+        Assert.True(persistente && persistente == DontDestroy.GetInstancia() && sonido && sonido == AudioManager.instancia);
+        E("salir");
+        Assert.True(Application.quitRequested);
+        // The scene-change panel's fade.
+        E("escena 0");
         gm.GameOver(true);
         E("1", "1");
         Assert.Equal("QuickTimeEvent", Juego.escena);
-        Assert.True(persistente && sonido == AudioManager.instancia && persistente == DontDestroy.GetInstancia());
-        SceneManager.LoadScene(2);
-        E("1", "escena Lose");
-        Assert.Equal("Lose", Juego.escena);
-        E("salir");
-        Assert.True(Application.quitRequested);
     }
 
     [Fact]
