@@ -57,7 +57,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object o) => o.Owner.kept = true;
 
         /// <summary>The components of type T on the active objects of the scene.</summary>
-        public static T[] FindObjectsOfType<T>() where T : Object => PlayerLoop.All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+        public static T[] FindObjectsOfType<T>() where T : Object => PlayerLoop.roots.ToList().SelectMany(g => g.transform.GetComponentsInChildren<T>()).ToArray();
     }
 
     public class GameObject : Object
