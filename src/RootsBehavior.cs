@@ -24,9 +24,9 @@ public class RootsBehavior : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // One growth attempt every intervalo seconds, only while the total phase count is below
-        // 22.
-        if (ContadorDeFases < MaximoDeFases && Time.timeSinceLevelLoad > ultimoMovimiento + intervalo)
+        // One growth attempt every intervalo seconds, only while some root is unripe and the total
+        // phase count is below 22.
+        if (Raices.Count > 0 && ContadorDeFases < MaximoDeFases && Time.timeSinceLevelLoad > ultimoMovimiento + intervalo)
         {
             int randomIndex = Random.Range(0, Raices.Count);
             if (Raices[randomIndex].Crecer())

@@ -15,7 +15,7 @@ public class Trampa : MonoBehaviour
         {
             if (collision.CompareTag("Player"))
             {
-                // The copy is kept so the exit handler can hide it. triggerActivo1 stops more
+                // The copy is kept so the exit handler can remove it. triggerActivo1 stops more
                 // copies from spawning until the player leaves.
                 copiaparticula = Instantiate(particulas, collision.transform.position, Quaternion.identity);
                 triggerActivo1 = false;
@@ -38,10 +38,9 @@ public class Trampa : MonoBehaviour
                     Instantiate(proyectil);
                 }
                 StartCoroutine(ControladorTrigger());
+                Destroy(copiaparticula);
+                triggerActivo1 = true;
             }
-            // This runs for any collider that exits, not only the player.
-            copiaparticula.SetActive(false);
-            triggerActivo1 = true;
         }
 
     }

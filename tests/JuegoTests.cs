@@ -132,9 +132,13 @@ public class JuegoTests
         raices.ContadorDeFases = 22;
         E("5");
         Assert.Equal(0, Veces("Crecio"));
+        // Every root ripe before the fifth plant: the empty pool grows nothing.
         raices.ContadorDeFases = 0;
-        gm.plantascont = 4;
-        for (int i = 0; i < 40 && gm.plantascont < 5; i++) E("1");
+        gm.plantascont = -2;
+        E("100");
+        Assert.Equal(4, gm.plantascont);
+        Assert.Equal(0, Veces("ArgumentOutOfRange"));
+        gm.aumentarplantas();
         Assert.True(Juego.panel.activeSelf);
         Assert.Equal(5, DontDestroy.GetInstancia().plantascont);
     }
@@ -305,7 +309,11 @@ public class JuegoTests
     [Fact]
     public void TrampaDisparaConTiradaParYEspera05Segundos()
     {
+        // A thorn leaves the trap before the player ever came in, and flies on into the player.
         E("1");
+        GameObject.FindGameObjectsWithTag("Damage")[0].transform.position = new Vector3(-3, 0, 0);
+        E("40");
+        Assert.Equal(0, Veces("NullReference"));
         int particulas = Object.FindObjectsOfType<ParticleSystem>().Length, espinas = Espinas;
         E("9 Horizontal=-1");
         Assert.Equal(particulas + 1, Object.FindObjectsOfType<ParticleSystem>().Length);
