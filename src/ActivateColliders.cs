@@ -25,11 +25,13 @@ public class ActivateColliders : MonoBehaviour
     }
 
     /// <summary>
-    /// All four colliders are switched off first so that only the requested one ends up active. Any
-    /// value other than arriba, abajo or derecha falls to izquierda.
+    /// All four colliders and their timers are stopped first so that only the requested one ends up
+    /// active, for its full TiempoActivo. Any value other than arriba, abajo or derecha falls to
+    /// izquierda.
     /// </summary>
     public void HabilitarColliders(colliders direccion)
     {
+        StopAllCoroutines();
         if(ColliderArriba.activeInHierarchy)
         {
             ColliderArriba.SetActive(false);

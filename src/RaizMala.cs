@@ -55,6 +55,7 @@ public class RaizMala : MonoBehaviour
     /// </summary>
     public void Desactivarse()
     {
+        StopAllCoroutines();
         m_Animator.enabled = false;
         m_BoxCollider.enabled = false;
             

@@ -132,6 +132,7 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         public void StartCoroutine(IEnumerator routine) => PlayerLoop.Run(this, routine);
+        public void StopAllCoroutines() => PlayerLoop.Stop(this);
         public static void print(object message) => Console.WriteLine(message);
     }
 
