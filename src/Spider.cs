@@ -71,9 +71,8 @@ public class Spider : MonoBehaviour
     {
         resistenciaArañaGrande--;
 
-        // Every hit past zero runs the split again, reactivating and relaunching the small
-        // spiders, because the large one is only deactivated, not destroyed.
-        if (resistenciaArañaGrande <= 0)
+        // The split runs once: the large one is then deactivated, not destroyed.
+        if (resistenciaArañaGrande <= 0 && arañaG.activeSelf)
         {
             Instantiate(particulas, arañaG.transform.position, Quaternion.identity);
             arañaG.SetActive(false);
