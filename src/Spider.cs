@@ -48,14 +48,14 @@ public class Spider : MonoBehaviour
         }
 
 
-        Vector2 debug = (Vector2)m_Player.position - rbArañaG.position;
-        debug.Normalize();
+        Vector2 haciaJugador = (Vector2)m_Player.position - rbArañaG.position;
+        haciaJugador.Normalize();
 
         // The z of the cross product is positive or negative depending on which side of the facing
         // direction the player is. Negating it turns the body toward the player, and the turn
         // slows as the two directions line up.
-        float misil = Vector3.Cross(debug, arañaG.transform.up).z;
-        rbArañaG.angularVelocity = -misil * m_RotationVelocity;
+        float giro = Vector3.Cross(haciaJugador, arañaG.transform.up).z;
+        rbArañaG.angularVelocity = -giro * m_RotationVelocity;
         // Velocity is always set along the facing direction, so the spider moves forward while it
         // turns and never strafes.
         rbArañaG.velocity = arañaG.transform.up * m_Speed;
@@ -108,18 +108,18 @@ public class Spider : MonoBehaviour
     /// </summary>
     void ActivarMovArañaC()
     {
-        Vector2 debug = (Vector2)m_Player.position - (Vector2)arañasC[0].transform.position;
-        debug.Normalize();
-        Vector2 debug1 = (Vector2)m_Player.position - (Vector2)arañasC[1].transform.position;
-        debug1.Normalize();
+        Vector2 haciaJugador0 = m_Player.position - arañasC[0].transform.position;
+        haciaJugador0.Normalize();
+        Vector2 haciaJugador1 = m_Player.position - arañasC[1].transform.position;
+        haciaJugador1.Normalize();
 
-        float ara1 = Vector3.Cross(debug, arañasC[0].transform.up).z;
-        float ara2 = Vector3.Cross(debug1, arañasC[1].transform.up).z;
+        float giro0 = Vector3.Cross(haciaJugador0, arañasC[0].transform.up).z;
+        float giro1 = Vector3.Cross(haciaJugador1, arañasC[1].transform.up).z;
 
-        arañasC[0].GetComponent<Rigidbody2D>().angularVelocity = -ara1 * m_RotationVelocity * 2.5f;
+        arañasC[0].GetComponent<Rigidbody2D>().angularVelocity = -giro0 * m_RotationVelocity * 2.5f;
         arañasC[0].GetComponent<Rigidbody2D>().velocity = arañasC[0].transform.up * m_Speed * 2f;
 
-        arañasC[1].GetComponent<Rigidbody2D>().angularVelocity = -ara2 * m_RotationVelocity * 2.5f;
+        arañasC[1].GetComponent<Rigidbody2D>().angularVelocity = -giro1 * m_RotationVelocity * 2.5f;
         arañasC[1].GetComponent<Rigidbody2D>().velocity = arañasC[1].transform.up * m_Speed * 2f;
     }
 

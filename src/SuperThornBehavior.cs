@@ -18,12 +18,12 @@ public class SuperThornBehavior : MonoBehaviour
     }
     void Update()
     {
-        Vector2 debug = (Vector2)m_Player.position - m_rb2D.position; debug.Normalize();
+        Vector2 haciaJugador = (Vector2)m_Player.position - m_rb2D.position; haciaJugador.Normalize();
 
         // Same steering as the spider: it turns toward the player in proportion to the sideways
         // error.
-        float misil = Vector3.Cross(debug, transform.up).z;
-        m_rb2D.angularVelocity = -misil * m_RotationVelocity;
+        float giro = Vector3.Cross(haciaJugador, transform.up).z;
+        m_rb2D.angularVelocity = -giro * m_RotationVelocity;
         m_rb2D.velocity = transform.up * m_Speed;
     }
 
