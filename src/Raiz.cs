@@ -9,9 +9,9 @@ public class Raiz : MonoBehaviour
     GameObject ActiveInHir;
     void Start()
     {
-        foreach (GameObject button in m_Raices)
+        foreach (GameObject segmento in m_Raices)
         {
-            button.SetActive(false);
+            segmento.SetActive(false);
 
         }
         if (!noCrecerPrimero)
@@ -83,9 +83,9 @@ public class Raiz : MonoBehaviour
         SpriteRenderer[] allSprites = GetComponentsInChildren<SpriteRenderer>();
         Color color = new Color (255, 0, 0);
 
-        foreach (SpriteRenderer so in allSprites)
+        foreach (SpriteRenderer sprite in allSprites)
         {
-            so.color = color;
+            sprite.color = color;
         }
         
     }

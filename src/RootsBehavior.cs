@@ -14,9 +14,9 @@ public class RootsBehavior : MonoBehaviour
     void Start()
     {
         // Appends to the serialized list, so entries set in the Inspector stay alongside these.
-        foreach (Raiz raices in GetComponentsInChildren<Raiz>())
+        foreach (Raiz raiz in GetComponentsInChildren<Raiz>())
         {
-            Raices.Add(raices);
+            Raices.Add(raiz);
         }
         ultimoMovimiento = Time.timeSinceLevelLoad;
     }
