@@ -65,7 +65,7 @@ public class GameManager : MonoBehaviour
         t = Time.timeSinceLevelLoad;
         // The coroutine waits one second before its first decrement, so setting tiempo on the next
         // line still happens in time.
-        StartCoroutine(tiempohaha());
+        StartCoroutine(RestarTiempo());
         tiempo = tiempoTotal;
     }
 
@@ -114,12 +114,12 @@ public class GameManager : MonoBehaviour
     /// Re-arms itself every second. With tiempoTotal at 120, tiempo reaches 0 after about 120
     /// seconds.
     /// </summary>
-    IEnumerator tiempohaha() { 
+    IEnumerator RestarTiempo() { 
             yield return new WaitForSeconds(1);
             if(sigueRestando) 
             {
                 tiempo-=1;
-                StartCoroutine(tiempohaha());
+                StartCoroutine(RestarTiempo());
             }
     }
 

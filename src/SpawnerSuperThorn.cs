@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class SpawnerSuperThorn : MonoBehaviour
 {
-    ProyectilePooler m_Poll;
+    ProyectilePooler m_Pool;
     // Start is called before the first frame update
     void Start()
     {
-        m_Poll = GetComponent<ProyectilePooler>();
+        m_Pool = GetComponent<ProyectilePooler>();
 
     }
 
@@ -17,7 +17,7 @@ public class SpawnerSuperThorn : MonoBehaviour
         // spawns.
         if (Input.GetKeyDown(KeyCode.Backspace))
         {
-            GameObject go = m_Poll.GetObjectFromPool();
+            GameObject go = m_Pool.GetObjectFromPool();
             if (go)
             {
                 go.transform.position = transform.position;

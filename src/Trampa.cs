@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class Trampa : MonoBehaviour
 {
-    bool triggerActivo1 = true;
-    bool triggerActivo2 = true;
+    bool triggerEntradaActivo = true;
+    bool triggerSalidaActivo = true;
     [SerializeField] GameObject proyectil;
     [SerializeField] GameObject particulas;
     GameObject copiaparticula;
@@ -11,21 +11,21 @@ public class Trampa : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        if (triggerActivo1)
+        if (triggerEntradaActivo)
         {
             if (collision.CompareTag("Player"))
             {
-                // The copy is kept so the exit handler can remove it. triggerActivo1 stops more
-                // copies from spawning until the player leaves.
+                // The copy is kept so the exit handler can remove it. triggerEntradaActivo stops
+                // more copies from spawning until the player leaves.
                 copiaparticula = Instantiate(particulas, collision.transform.position, Quaternion.identity);
-                triggerActivo1 = false;
+                triggerEntradaActivo = false;
             }
         }
     }
 
     void OnTriggerExit2D(Collider2D collision)
     {
-        if (triggerActivo2)
+        if (triggerSalidaActivo)
         { 
             if (collision.CompareTag("Player"))
             {
@@ -39,7 +39,7 @@ public class Trampa : MonoBehaviour
                 }
                 StartCoroutine(ControladorTrigger());
                 Destroy(copiaparticula);
-                triggerActivo1 = true;
+                triggerEntradaActivo = true;
             }
         }
 
@@ -49,8 +49,8 @@ public class Trampa : MonoBehaviour
     /// </summary>
     System.Collections.IEnumerator ControladorTrigger()
     {
-        triggerActivo2 = false;
+        triggerSalidaActivo = false;
         yield return new WaitForSeconds(.5f);
-        triggerActivo2 = true;
+        triggerSalidaActivo = true;
     }
 }
