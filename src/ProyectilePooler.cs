@@ -18,8 +18,7 @@ public class ProyectilePooler : MonoBehaviour
         m_ObjectPool = new GameObject[m_Amount];
         for(int i=0;i<m_Amount;i++)
         {
-            GameObject go = Instantiate(m_BaseObject);
-            m_ObjectPool[i] = go;
+            m_ObjectPool[i] = Instantiate(m_BaseObject);
             m_ObjectPool[i].SetActive(false);
         }
     }
